@@ -1,0 +1,60 @@
+using UnityEngine;
+using System.Collections;
+
+public class CameraController : MonoBehaviour
+{
+    [SerializeField]
+    private float shakeVibrato = 10f;
+    [SerializeField]
+    private float shakeRandomness = .1f;
+    [SerializeField]
+    private float shakeTime = .01f;
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+    public void Shake()
+    {
+        StartCoroutine(IEShake());
+        
+    }
+    /// <summary>
+    /// Each step waits shakeTime before moving, so ten steps at 0.01s take at least a tenth of a
+    /// second. Positions are offsets from the start point, so the camera does not drift, but it
+    /// stays at the last offset when the loop ends.
+    /// </summary>
+    IEnumerator IEShake()
+    {
+        Vector3 currentPosition = transform.position;
+        //shake position. for x vibrate amount of times
+        for (int i = 0; i < shakeVibrato; i++)
+        {
+            Vector3 shakePosition = currentPosition + Random.onUnitSphere * shakeRandomness;
+            yield return new WaitForSeconds(shakeTime);
+            transform.position = shakePosition;
+        }
+    }
+    private void OnExplosion()
+    {
+        Shake();
+    }
+    private void OnEnable()
+    {
+        // Any nuke blast or tank explosion shakes the camera. OnDisable removes the same handlers
+        // so a disabled camera is not called.
+        NukeMissile.BigBoom += OnExplosion;
+        Player.PlayerExplosion += OnExplosion;
+    }
+    private void OnDisable()
+    {
+        NukeMissile.BigBoom -= OnExplosion;
+        Player.PlayerExplosion -= OnExplosion;
+    }
+}

@@ -1,0 +1,64 @@
+using UnityEngine;
+
+/// <summary>
+/// Fires a homing Missile aimed at the first player whose ID differs from the owner's.
+/// </summary>
+public class MissileLauncher : Weapon
+{
+    [SerializeField] float bulletSpeed = 50;
+
+    Transform bulletSpawnpoint;
+    Missile missile;
+
+    // Start is called before the first frame update
+    protected override void Start()
+    {
+        base.Start();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+    public override void Shoot()
+    {
+        base.Shoot();
+        Debug.Log($"Owner: {owner.PlayerID}");
+        GameObject potentialTarget = IdenifyTarget();
+        // If no opposing player exists, the target is null and this line throws before any missile
+        // is spawned.
+        Debug.Log($"PottentialTarget: {potentialTarget.GetComponent<Player>().PlayerID} WeaponOwner: {owner.PlayerID}");
+
+        GameObject bulletObject = Instantiate(projectile, projectileSpawnPoint.position, projectileSpawnPoint.rotation);
+        missile = bulletObject.GetComponent<Missile>();
+        missile.target = potentialTarget.transform;
+
+        missile.MissileDestroyed += HandleBulletDestroyed;
+        canShoot = false;
+    }
+
+    private GameObject IdenifyTarget()
+    {
+        // Tag search order decides the target; with more than two players, the first non-owner
+        // found is chosen.
+        foreach (GameObject player in GameObject.FindGameObjectsWithTag("Player"))
+        {
+            if(player.GetComponent<Player>().PlayerID != owner.PlayerID)
+            {
+                return player;
+            }
+        }
+
+        return null;
+    }
+
+    private void HandleBulletDestroyed()
+    {
+        Debug.Log("Missile was destroyed");
+        // Only one missile can be in flight; firing is re-enabled when it is destroyed.
+        canShoot = true;
+        missile.MissileDestroyed -= HandleBulletDestroyed;
+    }
+}
