@@ -27,8 +27,8 @@ public class CameraController : MonoBehaviour
     }
     /// <summary>
     /// Each step waits shakeTime before moving, so ten steps at 0.01s take at least a tenth of a
-    /// second. Positions are offsets from the start point, so the camera does not drift, but it
-    /// stays at the last offset when the loop ends.
+    /// second. Positions are offsets from the start point, and the camera goes back to it when the
+    /// loop ends.
     /// </summary>
     IEnumerator IEShake()
     {
@@ -40,6 +40,7 @@ public class CameraController : MonoBehaviour
             yield return new WaitForSeconds(shakeTime);
             transform.position = shakePosition;
         }
+        transform.position = currentPosition;
     }
     private void OnExplosion()
     {

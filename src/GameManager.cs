@@ -4,8 +4,8 @@ using UnityEngine;
 using TMPro;
 
 /// <summary>
-/// Owns rounds and score. A PlayerDeath event ends the round, and the id it carries is the one
-/// whose score goes up.
+/// Owns rounds and score. A PlayerDeath event ends the round, and the other player, the survivor,
+/// scores.
 /// </summary>
 public class GameManager : Singelton<GameManager>
 {
@@ -59,7 +59,7 @@ public class GameManager : Singelton<GameManager>
         StartRound();
     }
     /// <summary>
-    /// Whoever is not Player1 counts as Player2.
+    /// The survivor scores: Player1's death is a point for Player2, any other death one for Player1.
     /// </summary>
     private IEnumerator IEStartNextRound(Player.PlayerType playerId)
     {
@@ -67,11 +67,11 @@ public class GameManager : Singelton<GameManager>
         yield return new WaitForSeconds(waitUntilNextRound);
         if (playerId == Player.PlayerType.Player1)
         {
-            player1Score++;
+            player2Score++;
         }
         else
         {
-            player2Score++;
+            player1Score++;
         }
         UpdateUiElements();
         StartCoroutine(CleanUpBoard());
