@@ -24,8 +24,7 @@ namespace UnityEngine
             if (obj && !Engine.pendingDestroy.Contains(obj)) Engine.pendingDestroy.Add(obj);
         }
 
-        public static T FindObjectOfType<T>() where T : Component =>
-            Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Component => Engine.Active<T>().FirstOrDefault();
 
         // Copies the whole hierarchy; references into it point at the copy, others are kept.
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)

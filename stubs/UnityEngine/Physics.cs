@@ -66,9 +66,7 @@ namespace UnityEngine
     {
         static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
 
-        static List<T> Live<T>() where T : Component =>
-            Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>()
-                .Where(c => !(c is Behaviour b) || b.enabled).ToList();
+        static List<T> Live<T>() where T : Component => Engine.Active<T>().Where(c => !(c is Behaviour b) || b.enabled).ToList();
 
         // Overlap depth on each axis; both positive when the boxes overlap.
         static Vector2 Overlap(Collider2D a, Collider2D b)
