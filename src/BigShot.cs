@@ -32,9 +32,7 @@ public class BigShot : Weapon
 
         bullet.BigShotDestroyed += HandleBulletDestroyed;
 
-        // Multiplying by deltaTime ties launch speed to the frame length at the moment of firing,
-        // so the speed changes with frame rate.
-        spawnedBullet.GetComponent<Rigidbody2D>().velocity = -spawnedBullet.transform.up * bulletSpeed * Time.deltaTime;
+        spawnedBullet.GetComponent<Rigidbody2D>().velocity = -spawnedBullet.transform.up * bulletSpeed;
         canShoot = false;
     }
 

@@ -9,10 +9,11 @@ public class CameraController : MonoBehaviour
     private float shakeRandomness = .1f;
     [SerializeField]
     private float shakeTime = .01f;
+    private Vector3 startPosition;
     // Start is called before the first frame update
     void Start()
     {
-        
+        startPosition = transform.position;
     }
 
     // Update is called once per frame
@@ -27,12 +28,12 @@ public class CameraController : MonoBehaviour
     }
     /// <summary>
     /// Each step waits shakeTime before moving, so ten steps at 0.01s take at least a tenth of a
-    /// second. Positions are offsets from the start point, and the camera goes back to it when the
-    /// loop ends.
+    /// second. Positions are offsets from where the camera stood at Start, and it goes back there when
+    /// the loop ends, so overlapping shakes leave it in place.
     /// </summary>
     IEnumerator IEShake()
     {
-        Vector3 currentPosition = transform.position;
+        Vector3 currentPosition = startPosition;
         //shake position. for x vibrate amount of times
         for (int i = 0; i < shakeVibrato; i++)
         {

@@ -32,9 +32,9 @@ public class Canon : Weapon
 
         bullet.BulletDestroyed += HandleBulletDestroyed;
 
-        // Projectiles move along the spawn point's negative up axis, and the speed is scaled by
-        // the current frame's deltaTime.
-        spawnedBullet.GetComponent<Rigidbody2D>().velocity = -spawnedBullet.transform.up * bulletSpeed * Time.deltaTime;
+        // Projectiles move along the spawn point's negative up axis at bulletSpeed units per
+        // second.
+        spawnedBullet.GetComponent<Rigidbody2D>().velocity = -spawnedBullet.transform.up * bulletSpeed;
         canShoot = false;
     }
 

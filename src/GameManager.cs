@@ -4,8 +4,8 @@ using UnityEngine;
 using TMPro;
 
 /// <summary>
-/// Owns rounds and score. A PlayerDeath event ends the round, and the other player, the survivor,
-/// scores.
+/// Owns rounds and score. The first PlayerDeath event of a round ends it, and the other player, the
+/// survivor, scores.
 /// </summary>
 public class GameManager : Singelton<GameManager>
 {
@@ -23,6 +23,8 @@ public class GameManager : Singelton<GameManager>
     private List<GameObject> players = new List<GameObject>();
     private int player1Score;
     private int player2Score;
+    // Set once a round is ending, so a second death in that round ends nothing more.
+    private bool roundEnding;
     // Start is called before the first frame update
     void Start()
     {
@@ -36,10 +38,13 @@ public class GameManager : Singelton<GameManager>
     }
     private void StartRound()
     {
+        roundEnding = false;
         SpawnPlayers();
     }
     private void EndRound(Player.PlayerType playerId)
     {
+        if (roundEnding) return;
+        roundEnding = true;
         StartCoroutine(IEStartNextRound(playerId));
     }
     /// <summary>

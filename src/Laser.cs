@@ -58,7 +58,8 @@ public class Laser : Weapon
             }
 
             direction = Vector3.Reflect(direction, hit.normal);
-            position = hit.point;
+            // The next segment starts just off the hit point, so it does not hit the same collider.
+            position = hit.point + direction * 0.01f;
         }
         else
         {

@@ -59,7 +59,7 @@ public class Minigun : Weapon
         // and change the bullet's speed.
         Vector3 offset = new Vector3(Random.Range(-xOffset, xOffset), Random.Range(-yOffset, yOffset));
 
-        rigid.velocity = (-spawnedBullet.transform.up+offset) * bulletSpeed * Time.deltaTime;
+        rigid.velocity = (-spawnedBullet.transform.up+offset) * bulletSpeed;
         canShoot = false;
 
         ammo -= 1;

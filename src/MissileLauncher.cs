@@ -27,8 +27,8 @@ public class MissileLauncher : Weapon
         base.Shoot();
         Debug.Log($"Owner: {owner.PlayerID}");
         GameObject potentialTarget = IdenifyTarget();
-        // If no opposing player exists, the target is null and this line throws before any missile
-        // is spawned.
+        // With no opposing player there is nothing to aim at, and no missile is fired.
+        if (potentialTarget == null) return;
         Debug.Log($"PottentialTarget: {potentialTarget.GetComponent<Player>().PlayerID} WeaponOwner: {owner.PlayerID}");
 
         GameObject bulletObject = Instantiate(projectile, projectileSpawnPoint.position, projectileSpawnPoint.rotation);

@@ -30,10 +30,9 @@ public class Nuke : Weapon
         {
             timeCounter -= Time.deltaTime;
         }
-        else if((Input.GetKeyDown(playerFiringButton)))
+        else if(canBeDetonated && Input.GetKeyDown(playerFiringButton))
         {
-            // If the nuke has already exploded on its own, this reference points to a destroyed
-            // object.
+            // Only a nuke still in flight is detonated: its destruction clears canBeDetonated.
             nuke.Detonate();
             owner.ResetWeapon();
         }
@@ -52,7 +51,7 @@ public class Nuke : Weapon
 
         nuke.NukeDestroyed += HandleSlugDestroyed;
 
-        spawnedBullet.GetComponent<Rigidbody2D>().velocity = -spawnedBullet.transform.up * bulletSpeed * Time.deltaTime;
+        spawnedBullet.GetComponent<Rigidbody2D>().velocity = -spawnedBullet.transform.up * bulletSpeed;
         canShoot = false;
 
         canBeDetonated = true;
@@ -64,6 +63,7 @@ public class Nuke : Weapon
     {
         Debug.Log("Nuke was destroyed");
         canShoot = true;
+        canBeDetonated = false;
         nuke.NukeDestroyed -= HandleSlugDestroyed;
     }
 }

@@ -32,10 +32,10 @@ public class SlugShot : Weapon
         {
             timeCounter -= Time.deltaTime;
         }
-        else if((Input.GetKeyDown(playerFiringButton)))
+        else if(canBeDetonated && Input.GetKeyDown(playerFiringButton))
         {
-            // Before anything has been fired, slugShot is null, so a fire press that reaches this
-            // branch would throw.
+            // Only a slug still in flight is detonated: before the first shot and after its
+            // destruction canBeDetonated is false.
             slugShot.Detonate();
             owner.ResetWeapon();
         }
@@ -50,7 +50,7 @@ public class SlugShot : Weapon
 
         slugShot.SlugDestroyed += HandleSlugDestroyed;
 
-        spawnedBullet.GetComponent<Rigidbody2D>().velocity = -spawnedBullet.transform.up * bulletSpeed * Time.deltaTime;
+        spawnedBullet.GetComponent<Rigidbody2D>().velocity = -spawnedBullet.transform.up * bulletSpeed;
         canShoot = false;
 
         // Arms manual detonation and starts the lockout from this shot.
@@ -62,6 +62,7 @@ public class SlugShot : Weapon
     {
         Debug.Log("Slug was destroyed");
         canShoot = true;
+        canBeDetonated = false;
         slugShot.SlugDestroyed -= HandleSlugDestroyed;
     }
 }

@@ -54,6 +54,18 @@ public class JobTests
         Assert.True(p2 == null);
         Assert.NotNull(P1);
         Assert.NotNull(P2);
+        // A laser beam that comes straight back kills both tanks: one round end, one point.
+        Place(P1, 5, 3);
+        Place(P2, 5, 0);
+        Arm(P1, "Laser");
+        Step("F");
+        Assert.Empty(GameObject.FindGameObjectsWithTag("Player"));
+        Until(() => Time.timeScale < 1);
+        Until(() => Time.timeScale == 1);
+        Step("1");
+        Assert.Equal("1", Score("Player1Score"));
+        Assert.Equal("1", Score("Player2Score"));
+        Assert.Equal(2, GameObject.FindGameObjectsWithTag("Player").Length);
     }
 
     [Fact]
@@ -119,6 +131,8 @@ public class JobTests
         Step("1");
         Assert.NotNull(P1);
         Assert.NotNull(P2);
+        Place(P2, -30, 0);
+        Assert.Equal(8, SlowMotionShotSpeed("Bullet"), 3);
     }
 
     [Fact]
@@ -129,7 +143,7 @@ public class JobTests
         Place(P2, -5, 3);
         Player p2 = P2;
         Arm(P1, "BigShot");
-        Step("F");
+        Assert.Equal(8, SlowMotionShotSpeed("BigShotProjectile"), 3);
         Assert.Equal(1, Count<BigShotProjectile>());
         Assert.InRange(Until(() => p2 == null), 40, 60);
     }
@@ -140,7 +154,9 @@ public class JobTests
         Load("Test");
         Place(P1, 30, 0);
         Arm(P1, "Minigun");
-        Assert.Equal(40, Times(Step("500 F"), "Shoot weapon"));
+        Assert.InRange(SlowMotionShotSpeed("MiniBullet"), 4, 12);
+        // 39 more shots make the 40 of its ammo.
+        Assert.Equal(39, Times(Step("500 F"), "Shoot weapon"));
         Assert.Equal("Canon", Weapon(P1));
         Assert.NotEqual(0, Count<MiniBullet>());
         Step("600");
@@ -153,6 +169,15 @@ public class JobTests
         Load("Test");
         Player p2 = AimLaser();
         Assert.Equal(1, Times(Step("F"), "Player killed"));
+        Assert.True(p2 == null);
+        Assert.NotNull(P1);
+        // Reflected by the right outer wall at (8, 7), the beam goes on up and to the left.
+        Load("Test");
+        Place(P1, 2, 1, 135);
+        Place(P2, 5, 10);
+        p2 = P2;
+        Arm(P1, "Laser");
+        Step("F");
         Assert.True(p2 == null);
         Assert.NotNull(P1);
     }
@@ -180,7 +205,7 @@ public class JobTests
         Place(P2, -30, 0);
         Vector3 camera = CameraAt;
         Arm(P1, "Nuke");
-        Step("F");
+        Assert.Equal(6.4f, SlowMotionShotSpeed("NukeMissile"), 3);
         Step("30");
         Assert.Equal(0, Count<NukeFragment>());
         Step("F");
@@ -200,7 +225,7 @@ public class JobTests
         Place(P1, 30, 0);
         Vector3 camera = CameraAt;
         Arm(P1, "SlugShot");
-        Step("F");
+        Assert.Equal(8, SlowMotionShotSpeed("Slug"), 3);
         Assert.InRange(Until(() => Count<NukeFragment>() > 0), 195, 205);
         Assert.Equal(5, Count<NukeFragment>());
         Step("5");

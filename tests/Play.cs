@@ -67,6 +67,16 @@ static class Play
 
     public static string Weapon(Player tank) => tank.CurrentWeaponScript.GetType().Name;
 
+    // Player 1 fires in a frame a fifth as long, as in the round end's slow motion, and gets the
+    // speed of the shot, which should not depend on the frame's length.
+    public static float SlowMotionShotSpeed(string shotName)
+    {
+        Time.timeScale = 0.2f;
+        Step("F");
+        Time.timeScale = 1;
+        return Find(shotName).GetComponent<Rigidbody2D>().velocity.magnitude;
+    }
+
     // Runs frames until the condition holds, and returns how many it took.
     public static int Until(Func<bool> condition, int most = 2000)
     {

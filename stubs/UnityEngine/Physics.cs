@@ -132,7 +132,8 @@ namespace UnityEngine
             }
         }
 
-        // The nearest box the ray enters, triggers included; a box holding the origin is ignored.
+        // The nearest box the ray enters, triggers included. As in Unity, a box that holds the origin
+        // is hit there at once, with the normal facing back along the ray.
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance)
         {
             var hit = new RaycastHit2D();
@@ -140,7 +141,12 @@ namespace UnityEngine
             foreach (var c in Live<Collider2D>())
             {
                 Vector2 lo = c.center - c.extents, hi = c.center + c.extents;
-                if (origin.x >= lo.x - 1e-4f && origin.x <= hi.x + 1e-4f && origin.y >= lo.y - 1e-4f && origin.y <= hi.y + 1e-4f) continue;
+                if (origin.x >= lo.x - 1e-4f && origin.x <= hi.x + 1e-4f && origin.y >= lo.y - 1e-4f && origin.y <= hi.y + 1e-4f)
+                {
+                    hit = new RaycastHit2D { collider = c, point = origin, normal = -d };
+                    distance = 0;
+                    continue;
+                }
                 if (!Slab(origin.x, d.x, lo.x, hi.x, out float nearX, out float farX)
                     || !Slab(origin.y, d.y, lo.y, hi.y, out float nearY, out float farY)) continue;
                 float near = Math.Max(nearX, nearY);
