@@ -142,11 +142,7 @@ namespace UnityEngine
             {
                 Vector2 lo = c.center - c.extents, hi = c.center + c.extents;
                 if (origin.x >= lo.x - 1e-4f && origin.x <= hi.x + 1e-4f && origin.y >= lo.y - 1e-4f && origin.y <= hi.y + 1e-4f)
-                {
-                    hit = new RaycastHit2D { collider = c, point = origin, normal = -d };
-                    distance = 0;
-                    continue;
-                }
+                    return new RaycastHit2D { collider = c, point = origin, normal = -d };
                 if (!Slab(origin.x, d.x, lo.x, hi.x, out float nearX, out float farX)
                     || !Slab(origin.y, d.y, lo.y, hi.y, out float nearY, out float farY)) continue;
                 float near = Math.Max(nearX, nearY);
