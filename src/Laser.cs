@@ -42,7 +42,6 @@ public class Laser : Weapon
         Debug.Log($"ReflectionsRemaining: {reflectionsRemaining}");
 
         Vector2 startP = position;
-        Ray2D ray = new Ray2D(position, direction);
         RaycastHit2D hit = Physics2D.Raycast(position, direction, maxStepDistance);
 
         if (hit.collider != null) //hit something

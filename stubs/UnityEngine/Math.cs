@@ -62,12 +62,6 @@ namespace UnityEngine
         public static implicit operator LayerMask(int value) => new LayerMask { value = value };
     }
 
-    public struct Ray2D
-    {
-        public Vector2 origin, direction;
-        public Ray2D(Vector2 origin, Vector2 direction) { this.origin = origin; this.direction = direction.normalized; }
-    }
-
     public static class Random
     {
         static System.Random random = new System.Random();
