@@ -26,7 +26,7 @@ public class MortarManager : MonoBehaviour
     {
         // The repeat interval is rolled only once, while mortarsFired is still 0. It is fixed for
         // the whole session at somewhere between 6 and 22 seconds.
-        InvokeRepeating("ShootMortar", startTimeDelay, Random.Range(minTimeToSpawn - (speedUpFactor * (float)mortarsFired), maxTimeToSpawn - (speedUpFactor * (float)mortarsFired)));
+        InvokeRepeating("ShootMortar", startTimeDelay, Random.Range(minTimeToSpawn - (speedUpFactor * mortarsFired), maxTimeToSpawn - (speedUpFactor * mortarsFired)));
     }
 
     // Update is called once per frame
@@ -37,7 +37,7 @@ public class MortarManager : MonoBehaviour
 
     private void ShootMortar()
     {
-        Debug.Log($"MF: {mortarsFired}, {speedUpFactor * (float)mortarsFired}");
+        Debug.Log($"MF: {mortarsFired}, {speedUpFactor * mortarsFired}");
 
         // Shells land in a box of x from -7 to 7 and y from -12 to 12 around the world origin.
         Instantiate(mortarShellPrefab, new Vector2(Random.Range(-xRange, xRange), Random.Range(-yRange, yRange)), Quaternion.identity);
