@@ -33,15 +33,14 @@ public class CameraController : MonoBehaviour
     /// </summary>
     IEnumerator IEShake()
     {
-        Vector3 currentPosition = startPosition;
         //shake position. for x vibrate amount of times
         for (int i = 0; i < shakeVibrato; i++)
         {
-            Vector3 shakePosition = currentPosition + Random.onUnitSphere * shakeRandomness;
+            Vector3 shakePosition = startPosition + Random.onUnitSphere * shakeRandomness;
             yield return new WaitForSeconds(shakeTime);
             transform.position = shakePosition;
         }
-        transform.position = currentPosition;
+        transform.position = startPosition;
     }
     private void OnExplosion()
     {
