@@ -26,7 +26,7 @@ public class MissileLauncher : Weapon
     {
         base.Shoot();
         Debug.Log($"Owner: {owner.PlayerID}");
-        GameObject potentialTarget = IdenifyTarget();
+        GameObject potentialTarget = IdentifyTarget();
         // With no opposing player there is nothing to aim at, and no missile is fired.
         if (potentialTarget == null) return;
         Debug.Log($"PottentialTarget: {potentialTarget.GetComponent<Player>().PlayerID} WeaponOwner: {owner.PlayerID}");
@@ -35,11 +35,11 @@ public class MissileLauncher : Weapon
         missile = bulletObject.GetComponent<Missile>();
         missile.target = potentialTarget.transform;
 
-        missile.MissileDestroyed += HandleBulletDestroyed;
+        missile.MissileDestroyed += HandleMissileDestroyed;
         canShoot = false;
     }
 
-    private GameObject IdenifyTarget()
+    private GameObject IdentifyTarget()
     {
         // Tag search order decides the target; with more than two players, the first non-owner
         // found is chosen.
@@ -54,11 +54,11 @@ public class MissileLauncher : Weapon
         return null;
     }
 
-    private void HandleBulletDestroyed()
+    private void HandleMissileDestroyed()
     {
         Debug.Log("Missile was destroyed");
         // Only one missile can be in flight; firing is re-enabled when it is destroyed.
         canShoot = true;
-        missile.MissileDestroyed -= HandleBulletDestroyed;
+        missile.MissileDestroyed -= HandleMissileDestroyed;
     }
 }

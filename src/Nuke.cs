@@ -49,7 +49,7 @@ public class Nuke : Weapon
         GameObject spawnedBullet = Instantiate(projectile, projectileSpawnPoint.position, projectileSpawnPoint.rotation);
         nuke = spawnedBullet.GetComponent<NukeMissile>();
 
-        nuke.NukeDestroyed += HandleSlugDestroyed;
+        nuke.NukeDestroyed += HandleNukeDestroyed;
 
         spawnedBullet.GetComponent<Rigidbody2D>().velocity = -spawnedBullet.transform.up * bulletSpeed;
         canShoot = false;
@@ -59,11 +59,11 @@ public class Nuke : Weapon
         timeCounter = minTimeToDetonate;
     }
 
-    private void HandleSlugDestroyed()
+    private void HandleNukeDestroyed()
     {
         Debug.Log("Nuke was destroyed");
         canShoot = true;
         canBeDetonated = false;
-        nuke.NukeDestroyed -= HandleSlugDestroyed;
+        nuke.NukeDestroyed -= HandleNukeDestroyed;
     }
 }

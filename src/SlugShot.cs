@@ -10,7 +10,7 @@ public class SlugShot : Weapon
     float minTimeToDetonate = 0.5f;
 
     Transform bulletSpawnpoint;
-    Slug slugShot;
+    Slug slug;
     bool canBeDetonated = false;
     float timeCounter = 0;
 
@@ -36,7 +36,7 @@ public class SlugShot : Weapon
         {
             // Only a slug still in flight is detonated: before the first shot and after its
             // destruction canBeDetonated is false.
-            slugShot.Detonate();
+            slug.Detonate();
             owner.ResetWeapon();
         }
     }
@@ -46,9 +46,9 @@ public class SlugShot : Weapon
         base.Shoot();
 
         GameObject spawnedBullet = Instantiate(projectile, projectileSpawnPoint.position, projectileSpawnPoint.rotation);
-        slugShot = spawnedBullet.GetComponent<Slug>();
+        slug = spawnedBullet.GetComponent<Slug>();
 
-        slugShot.SlugDestroyed += HandleSlugDestroyed;
+        slug.SlugDestroyed += HandleSlugDestroyed;
 
         spawnedBullet.GetComponent<Rigidbody2D>().velocity = -spawnedBullet.transform.up * bulletSpeed;
         canShoot = false;
@@ -63,6 +63,6 @@ public class SlugShot : Weapon
         Debug.Log("Slug was destroyed");
         canShoot = true;
         canBeDetonated = false;
-        slugShot.SlugDestroyed -= HandleSlugDestroyed;
+        slug.SlugDestroyed -= HandleSlugDestroyed;
     }
 }
