@@ -66,18 +66,18 @@ public class MapManager : Singelton<MapManager>
     /// </summary>
     public List<Transform> GetPossiblePlayerSpawns(int playerAmount)
     {
-        List<Transform> tileSpawns = new List<Transform>();
-        List<Transform> tileSpawns1 = new List<Transform>();
-        List<Transform> tileSpawns2 = new List<Transform>();
+        List<Transform> leftSpawns = new List<Transform>();
+        List<Transform> rightSpawns = new List<Transform>();
+        List<Transform> playerSpawns = new List<Transform>();
         foreach (GameObject tile in mapTiles)
         {
             if (tile.transform.position.x>mapDivider.position.x)
             {
-                tileSpawns1.Add(tile.transform.Find("Spawn"));
+                rightSpawns.Add(tile.transform.Find("Spawn"));
             }
             else if (tile.transform.position.x < mapDivider.position.x)
             {
-                tileSpawns.Add(tile.transform.Find("Spawn"));
+                leftSpawns.Add(tile.transform.Find("Spawn"));
             }
           
         }
@@ -85,13 +85,13 @@ public class MapManager : Singelton<MapManager>
         {
             if (i<playerAmount/2)
             {
-                tileSpawns2.Add(tileSpawns1[UnityEngine.Random.Range(0,tileSpawns1.Count)]);
+                playerSpawns.Add(rightSpawns[UnityEngine.Random.Range(0,rightSpawns.Count)]);
             }
             else
             {
-                tileSpawns2.Add(tileSpawns[UnityEngine.Random.Range(0, tileSpawns.Count)]);
+                playerSpawns.Add(leftSpawns[UnityEngine.Random.Range(0, leftSpawns.Count)]);
             }
         }
-        return tileSpawns2;
+        return playerSpawns;
     }
 }
