@@ -100,8 +100,8 @@ public class GameManager : Singelton<GameManager>
         {
             // The list is fetched again on each loop pass, so every pass draws new random spawns
             // and only element i is used.
-            List<Transform> posibleSpawns = Singelton<MapManager>.Instance.GetPossiblePlayerSpawns(playerAmount);
-            GameObject newPlayer = Instantiate(playerPrefab, posibleSpawns[i].position,Quaternion.identity);
+            List<Transform> possibleSpawns = Singelton<MapManager>.Instance.GetPossiblePlayerSpawns(playerAmount);
+            GameObject newPlayer = Instantiate(playerPrefab, possibleSpawns[i].position,Quaternion.identity);
             players.Add(newPlayer);
             // Ids start at 1 so they match PlayerType values, where Player1 is 1.
             newPlayer.GetComponent<Player>().SetPlayerInfo(i+1);

@@ -37,7 +37,7 @@ public class PlayerMovement : MonoBehaviour
     void FixedUpdate()
     {
 
-        GetControllerinput();
+        GetControllerInput();
         if (!isBlocked)
         {
             // Positive horizontal input turns clockwise. Forward is -transform.up, so positive
@@ -77,7 +77,7 @@ public class PlayerMovement : MonoBehaviour
         }
     }
 
-    private void GetControllerinput()
+    private void GetControllerInput()
     {
         if (player.PlayerID == Player.PlayerType.Player1)
         {
